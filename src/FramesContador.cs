@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FramesContador : MonoBehaviour {
+	private const float FPS_UPDA_INTERV = 0.5f;
+	public Text texto;
+	public float fpsAcum;
+	private int fpsFrames = 0;
+	private float fps = 0f;
+	/// <summary>
+	/// The countdown begins at the full 0.5 second interval.
+	/// </summary>
+	private float fpsTimeLeft = FPS_UPDA_INTERV;
+}
