@@ -10,7 +10,7 @@ public class Buscadorobstaculos : MonoBehaviour {
 
 	public GameObject cocheObstaculo;
 	ControlCocheIA cocheObstaculoScript;
-	CarControl cocheMIOObstaculoScript;
+	Coches.CarControl2 cocheMIOObstaculoScript;
 
 	public float velocidadobstaculo;//velocidad del obstaculo
 	public float velocidadThis;//velocidad de nuestro coche
@@ -48,7 +48,7 @@ public class Buscadorobstaculos : MonoBehaviour {
 		Vector3 fromTop = transform.TransformDirection(Vector3.up);
 		Debug.DrawRay(transform.position, fromTop*distanciaderayos, Color.red);
 		// The second cast repeats the first to get the hit. Only Player (ControlCocheIA) or
-		// Playeryo (CarControl) tags count.
+		// Playeryo (CarControl2) tags count.
 		if (Physics.Raycast(transform.position,fromTop,distanciaderayos)) {
 			Ray ray = new Ray(transform.position,transform.up);
 			RaycastHit hit1;
@@ -77,7 +77,7 @@ public class Buscadorobstaculos : MonoBehaviour {
 					else if(hit1.transform.tag == "Playeryo"){
 						//si es el player la velocidad hay que cogerla del coche del player
 						//asi que pillamos el script  de player
-						cocheMIOObstaculoScript=cocheObstaculo.GetComponent<CarControl>();
+						cocheMIOObstaculoScript=cocheObstaculo.GetComponent<Coches.CarControl2>();
 
 						//si es el coche - player cogemos la velocidad
 						velocidadobstaculo=cocheMIOObstaculoScript.velocidad;

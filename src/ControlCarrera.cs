@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using System.Collections;
 using ChartboostSDK;
 using System;
@@ -76,6 +77,10 @@ public class ControlCarrera : MonoBehaviour
 
     public GameObject paneltempos, panelCamp;
     public GameObject botonsiguPOs;
+    /// <summary>
+    /// The trophy scene, loaded after the last track of the championship.
+    /// </summary>
+    public const string escenaCopa = "Copa";
 
     public int cochencontrol;
     GameObject panetTemGO, paneCampGO;
@@ -335,7 +340,7 @@ public class ControlCarrera : MonoBehaviour
         tiempovuelta.text = "Time: 00:00:00";
         i_pos_text = 1;
         ControlCocheIA2.salida = false;
-        CarControl.salida = false;
+        Coches.CarControl2.salida = false;
         timerAtras = 4f;
 
         centesimas2 = 0;
@@ -471,7 +476,7 @@ public class ControlCarrera : MonoBehaviour
         if (timerAtras <= 0)
         {
             ControlCocheIA2.salida = true;
-            CarControl.salida = true;
+            Coches.CarControl2.salida = true;
         }
 
 
@@ -1177,6 +1182,47 @@ public class ControlCarrera : MonoBehaviour
         }
     }
 
+
+    /// <summary>
+    /// botonsiguPOs. In the championship the first press shows the standings; the next one moves
+    /// to the next stage when the player finished in the top four (the rule by which PuntosCamp
+    /// stores the points) and loads it, or the trophy scene after the last track; out of the top
+    /// four the same race is loaded again. Outside the championship it goes back to the menu.
+    /// </summary>
+    public void Siguiente()
+    {
+        if (MenuPrincipal.mododexojo == 0)
+        {
+            if (!panelCamp.activeSelf)
+            {
+                paneltempos.SetActive(false);
+                panelCamp.SetActive(true);
+                OrdenarPunt();
+            }
+            else
+            {
+                int fase = PlayerPrefs.GetInt("Faseguardada");
+                if (posi < 4)
+                {
+                    fase++;
+                    PlayerPrefs.SetInt("Faseguardada", fase);
+                }
+
+                if (fase < Loadingsc.pistas.Length)
+                {
+                    SceneManager.LoadScene("Loading");
+                }
+                else
+                {
+                    SceneManager.LoadScene(escenaCopa);
+                }
+            }
+        }
+        else
+        {
+            SceneManager.LoadScene("M1");
+        }
+    }
 
     /// <summary>
     /// Orders the championship table by points. ptsasig stops a car with tied points from filling

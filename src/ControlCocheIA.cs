@@ -86,7 +86,7 @@ public class ControlCocheIA : MonoBehaviour {
 	public bool objetivofijado;
 	public GameObject cocheoblectivo;
 	ControlCocheIA cocheobjetivoscript;
-	CarControl cocheMIOobjetivoscript;
+	Coches.CarControl2 cocheMIOobjetivoscript;
 	public float distanciaAcocheobjectivo;
 	public float velocidadOponente;
 
@@ -102,7 +102,7 @@ public class ControlCocheIA : MonoBehaviour {
 
 	public GameObject sombra;
 	/// <summary>
-	/// Static, so every AI car's shadow object follows the same flag.
+	/// Static, so every AI car's shadow object follows the same flag: the options' "Sombra", 1 on.
 	/// </summary>
 	public static bool sombrabol;
 
@@ -175,6 +175,7 @@ public class ControlCocheIA : MonoBehaviour {
 
 	void Start () {
 		zonadeadelantar=true;
+		sombrabol = PlayerPrefs.GetInt("Sombra") == 1;
 		//cogemos la transform del objeto al que esta enganchado el script
 		thisTransform=transform;
 		_rigybody= GetComponent<Rigidbody> ();//cogemos el rigidbody del objeto para dar las fuerzas
@@ -422,9 +423,7 @@ public class ControlCocheIA : MonoBehaviour {
 				cocheoblectivo= hit2.transform.gameObject;
 				if(hit2.transform.tag == "Player" || hit2.transform.tag == "Playeryo"){
 				
-				// GetComponent runs on this car, so objetivoadelantando mirrors this car's own
-				// estaadelantando.
-				trakerscriptobjectivo=GetComponent<WaypointProgressTracker>();
+				trakerscriptobjectivo=cocheoblectivo.GetComponent<WaypointProgressTracker>();
 					if(trakerscriptobjectivo.estaadelantando){
 						
 						objetivoadelantando=true;

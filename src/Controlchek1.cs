@@ -63,10 +63,11 @@ public class Controlchek1 : MonoBehaviour {
 
 		if (other.tag == "colliderplayer") {
 
-			// Already set by Controlchek or an earlier pass here, so ControlCarrera.vueltavalida
-			// is cleared; the flag always ends true below.
+			// Already set by Controlchek or an earlier pass here, so the races' vueltavalida is
+			// cleared; the flag always ends true below.
 			if (segundopunto==true) {
 				ControlCarrera.vueltavalida=false;
+				Posiciones2.vueltavalida=false;
 				segundopunto=false;
 			}
 

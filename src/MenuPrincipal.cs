@@ -299,9 +299,7 @@ public class MenuPrincipal : MonoBehaviour
                 cocheGris.SetActive(false);
                 cocheRojoHalo.SetActive(false);
 
-                // Unlike the other cases, the red car's image stays visible together with the blue
-                // one for this index.
-                cocheRojoIma.SetActive(true);
+                cocheRojoIma.SetActive(false);
                 cocheAzulIma.SetActive(true);
                 cocheNegroIma.SetActive(false);
                 cocheRojo2Ima.SetActive(false);

@@ -32,27 +32,29 @@ public class Moverui : MonoBehaviour {
 
     void Awake () {
         primerapartida = PlayerPrefs.GetInt ("Eslaprimera");
-        // Cargar and Gravar have empty bodies, so saved layouts are neither read nor written here.
+        // "Eslaprimera" is 1 once Gravar has stored a layout.
         if (primerapartida == 1) {
             Cargar ();
         }
     }
 
     /// <summary>
-    /// Starting from 0, the increment in PasarSiguienteBot makes the first button selected BRAKE,
-    /// not GAS.
+    /// Starting from -1, the increment in PasarSiguienteBot makes the first button selected GAS.
+    /// The buttons are those of the stored control mode, "ControlMod" 1 being the gyroscope.
     /// </summary>
     public void EntrarAmover()
     {
-        siguiente = 0;
+        giroscopio = PlayerPrefs.GetInt("ControlMod") == 1;
+        siguiente = -1;
         PasarSiguienteBot();
     }
 
     public void PasarSiguienteBot()
     {
 
-        // The index is advanced before the checks, so the siguiente == 0 branches never match. The
-        // wrap branch sets the label to GAS and then stores 0, so the next step gives 1 (BRAKE).
+        // The index is advanced before the checks, so the siguiente == 0 branches match only on
+        // entry. The wrap branch sets the label to GAS and then stores 0, so the next step gives 1
+        // (BRAKE).
         siguiente += 1;
 
         alto = 0;
@@ -171,6 +173,7 @@ public class Moverui : MonoBehaviour {
         alto = 0;
         lado = 0;
         tamaño = 0;
+        giroscopio = PlayerPrefs.GetInt("ControlMod") == 1;
 
         // Only the buttons of the active control scheme are put back to their fixed screen
         // positions and a scale of 1.
@@ -198,10 +201,38 @@ public class Moverui : MonoBehaviour {
         }
         Gravar();
     }
+    /// <summary>
+    /// Stores each button's position and scale, and marks that a layout is stored.
+    /// </summary>
     public void Gravar () {
+        GravarBoton (gas, "gas");
+        GravarBoton (gasGiros, "gasGiros");
+        GravarBoton (brake, "brake");
+        GravarBoton (brakeG, "brakeG");
+        GravarBoton (derecha, "derecha");
+        GravarBoton (izquierda, "izquierda");
+        PlayerPrefs.SetInt ("Eslaprimera", 1);
     }
 
     void Cargar () {
+        CargarBoton (gas, "gas");
+        CargarBoton (gasGiros, "gasGiros");
+        CargarBoton (brake, "brake");
+        CargarBoton (brakeG, "brakeG");
+        CargarBoton (derecha, "derecha");
+        CargarBoton (izquierda, "izquierda");
+    }
+
+    void GravarBoton (GameObject botonagravar, string clave) {
+        PlayerPrefs.SetFloat (clave + "X", botonagravar.transform.position.x);
+        PlayerPrefs.SetFloat (clave + "Y", botonagravar.transform.position.y);
+        PlayerPrefs.SetFloat (clave + "Tam", botonagravar.transform.localScale.x);
+    }
+
+    void CargarBoton (GameObject botonacargar, string clave) {
+        float tam = PlayerPrefs.GetFloat (clave + "Tam");
+        botonacargar.transform.position = new Vector3 (PlayerPrefs.GetFloat (clave + "X"), PlayerPrefs.GetFloat (clave + "Y"), botonacargar.transform.position.z);
+        botonacargar.transform.localScale = new Vector3 (tam, tam, 1);
     }
 
 

@@ -79,13 +79,13 @@ public class Opciones : MonoBehaviour {
 
         if (modocontroles == 0)
         {
-            casilla1.isOn = false;
-            casilla2.isOn = true;
+            casilla1.isOn = true;
+            casilla2.isOn = false;
         }
         else
         {
-            casilla1.isOn = true;
-            casilla2.isOn = false;
+            casilla1.isOn = false;
+            casilla2.isOn = true;
         }
 
 
@@ -167,13 +167,18 @@ public class Opciones : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rewrites both labels on every GUI event, so the plain numbers set in Start are replaced
-    /// straight away and the counters stay current without extra calls.
+    /// Rewrites the labels on every GUI event, so the plain numbers set in Start are replaced
+    /// straight away and the counters stay current without extra calls. The sensitivities follow
+    /// their sliders here, so GuardarAlgunasCosas saves what the sliders show.
     /// </summary>
     void OnGUI()
     {
         oponets.text = "IA.Cars: "+oponentes.ToString();
         cvuelts.text = "Laps: "+vueltas.ToString();
+        sensibifloat1 = slider1.value;
+        sensibifloat2 = slider2.value;
+        sensibilidad1.text = sensibifloat1.ToString("0.00");
+        sensibilidad2.text = sensibifloat2.ToString("0.00");
     }
 
  /// <summary>
@@ -361,7 +366,7 @@ public class Opciones : MonoBehaviour {
 
     public void Graficosdrow()
     {
-
+        calidadgraficavalor = calidadgrafica.value;
     }
 
 }

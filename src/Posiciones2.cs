@@ -113,7 +113,7 @@ public class Posiciones2 : MonoBehaviour
 		if ((timerAtras -= 1) == 0) {
 			CancelInvoke ("Cuentaatras");
 			ControlCocheIA.salida = true;
-			CarControl.salida = true;
+			Coches.CarControl2.salida = true;
 		}
 
 	}
@@ -279,8 +279,7 @@ public class Posiciones2 : MonoBehaviour
 	void Calculos ()
 	{
 
-		// Reads index 0 as the player, which matches only when posicionjugador is 0.
-		playerpos = cocheactual [0].posicion + 1;
+		playerpos = cocheactual [posicionjugador].posicion + 1;
 		posicion.text = playerpos.ToString ();
 
 		//calculo de posiciones

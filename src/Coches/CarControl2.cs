@@ -81,6 +81,10 @@ namespace Coches{
         private CheckInput leftTurnButtonScriptObject;
         private CheckInput rightTurnButtonScriptObject;
         public float horizontalInput;
+        /// <summary>
+        /// Set by the race at the green light; until then the gas button gives no throttle.
+        /// </summary>
+        public static bool salida;
 
         /// <summary>
         /// With mobileInput set, objects named GasButton, BrakeButton, LeftTurnButton and
@@ -174,7 +178,7 @@ namespace Coches{
         void ControlGas(bool pressed)
         {
 
-            if (pressed)
+            if (pressed && salida)
             {
                 aceleradorBoton = 1f;
             }
