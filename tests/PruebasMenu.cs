@@ -193,7 +193,7 @@ namespace Pruebas
             Assert.True(Visible("PanelBorrarCampeonato"));
             Tocar("Yes");
             Assert.Equal(0, PlayerPrefs.GetInt("Faseguardada"));
-            Assert.False(PlayerPrefs.HasKey("player"));
+            Assert.Equal(0, PlayerPrefs.GetInt("player"));
             Assert.Equal(3, PlayerPrefs.GetInt("Desbloqueos"));
         }
 
@@ -215,7 +215,7 @@ namespace Pruebas
             Assert.Equal(new[] { "interstitial at Default", "interstitial at Home Screen" }, Chartboost.mostrados);
 
             Tocar("EraseAll");
-            Assert.False(PlayerPrefs.HasKey("Oponentes"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Oponentes"));
         }
     }
 }

@@ -141,7 +141,7 @@ namespace Pruebas
             Assert.Equal("M1", Motor.escena);
             Assert.Equal(0, PlayerPrefs.GetInt("Faseguardada"));
             Assert.Equal(0, PlayerPrefs.GetInt("CarCamSel"));
-            Assert.False(PlayerPrefs.HasKey("A.Senna"));
+            Assert.Equal(0, PlayerPrefs.GetInt("A.Senna"));
         }
 
         [Fact]

@@ -10,18 +10,7 @@ namespace UnityEngine
     {
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if (rb != null) { return rb; }
-                }
-                return null;
-            }
-        }
+        public Rigidbody attachedRigidbody { get { return Fisica.Cuerpo(transform); } }
     }
 
     public class BoxCollider : Collider
@@ -57,7 +46,7 @@ namespace UnityEngine
         public void GetWorldPose(out Vector3 pos, out Quaternion quat)
         {
             pos = transform.position;
-            Rigidbody rb = GetComponentInParent();
+            Rigidbody rb = Fisica.Cuerpo(transform);
             quat = (rb != null ? rb.transform.rotation : transform.rotation) * Quaternion.Euler(0, steerAngle, 0);
         }
 
@@ -65,16 +54,6 @@ namespace UnityEngine
         {
             hit = new WheelHit { sidewaysSlip = deslizamientoLateral };
             return true;
-        }
-
-        Rigidbody GetComponentInParent()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                Rigidbody rb = t.GetComponent<Rigidbody>();
-                if (rb != null) { return rb; }
-            }
-            return null;
         }
     }
 
@@ -104,7 +83,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Collider collider;
         public float distance;
         public Vector3 point;
     }
@@ -130,6 +108,17 @@ namespace UnityEngine
         static readonly List<Rigidbody> cuerpos = new List<Rigidbody>();
         static HashSet<long> tocando = new HashSet<long>();
         static readonly Dictionary<long, Collider[]> parejas = new Dictionary<long, Collider[]>();
+
+        /// <summary>The body that a component belongs to: its own object's or its nearest parent's.</summary>
+        internal static Rigidbody Cuerpo(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                Rigidbody rb = t.GetComponent<Rigidbody>();
+                if (rb != null) { return rb; }
+            }
+            return null;
+        }
 
         internal static void Anadir(Component c)
         {
@@ -171,7 +160,7 @@ namespace UnityEngine
                 mejor = entrada;
                 tocado = true;
                 Rigidbody rb = caja.attachedRigidbody;
-                hit = new RaycastHit { collider = caja, transform = rb != null ? rb.transform : t, distance = entrada, point = origen + dir * entrada };
+                hit = new RaycastHit { transform = rb != null ? rb.transform : t, distance = entrada, point = origen + dir * entrada };
             }
             return tocado;
         }

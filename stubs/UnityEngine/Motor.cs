@@ -390,31 +390,24 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Motor.enFijo ? Motor.pasoFijo : Motor.paso; } }
-        public static float time { get { return (float)Motor.tiempo; } }
     }
 
-    public enum KeyCode { None, X, Z }
+    public enum KeyCode { X, Z }
 
-    /// <summary>Keys and axes are set by whoever plays the engine's part.</summary>
+    /// <summary>Keys are set by whoever plays the engine's part; it sets no axis.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> pulsadas = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> soltadas = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> ejes = new Dictionary<string, float>();
 
         public static bool GetKeyDown(KeyCode tecla) { return pulsadas.Contains(tecla); }
         public static bool GetKeyUp(KeyCode tecla) { return soltadas.Contains(tecla); }
 
-        public static float GetAxis(string eje)
-        {
-            float valor;
-            return ejes.TryGetValue(eje, out valor) ? valor : 0f;
-        }
+        public static float GetAxis(string axisName) { return 0f; }
 
         /// <summary>GetKeyDown answers true for the next frame only.</summary>
         public static void PulsarTecla(KeyCode tecla) { pulsadas.Add(tecla); }
         public static void SoltarTecla(KeyCode tecla) { soltadas.Add(tecla); }
-        public static void FijarEje(string eje, float valor) { ejes[eje] = valor; }
 
         internal static void FinFotograma()
         {
@@ -469,7 +462,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { valores[key] = value; }
         public static void SetFloat(string key, float value) { valores[key] = value; }
-        public static bool HasKey(string key) { return valores.ContainsKey(key); }
         public static void DeleteKey(string key) { valores.Remove(key); }
         public static void DeleteAll() { valores.Clear(); }
     }

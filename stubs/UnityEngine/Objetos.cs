@@ -126,7 +126,7 @@ namespace UnityEngine
         Transform padre;
         internal readonly List<Transform> hijos = new List<Transform>();
 
-        public Transform parent { get { return padre; } set { SetParent(value, true); } }
+        public Transform parent { get { return padre; } }
 
         public void SetParent(Transform nuevoPadre, bool worldPositionStays)
         {
@@ -160,7 +160,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformDirection(Vector3 direccion) { return rotation * direccion; }
 
@@ -182,21 +181,14 @@ namespace UnityEngine
         public int childCount { get { return hijos.Count; } }
         public Transform GetChild(int indice) { return hijos[indice]; }
 
-        /// <summary>Finds a child by name, or a descendant by a path such as "a/b".</summary>
-        public Transform Find(string ruta)
+        /// <summary>Finds a child by name, active or not.</summary>
+        public Transform Find(string n)
         {
-            Transform actual = this;
-            foreach (string parte in ruta.Split('/'))
+            foreach (Transform h in hijos)
             {
-                Transform encontrado = null;
-                foreach (Transform h in actual.hijos)
-                {
-                    if (!h.destruido && h.name == parte) { encontrado = h; break; }
-                }
-                if (encontrado == null) { return null; }
-                actual = encontrado;
+                if (!h.destruido && h.name == n) { return h; }
             }
-            return actual;
+            return null;
         }
     }
 

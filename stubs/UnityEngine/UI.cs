@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.UI and UnityEngine.Events): plain UI components with
-// the members that the game scripts and the start call. Changing a toggle, slider or dropdown calls
-// its listeners, as in Unity. Not the engine.
+// the members that the game scripts and the start call. Changing a toggle or a dropdown calls its
+// listeners, as in Unity. Not the engine.
 using System;
 using System.Collections.Generic;
 
@@ -55,19 +55,7 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        float valor;
-        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
-
-        public float value
-        {
-            get { return valor; }
-            set
-            {
-                if (valor == value) { return; }
-                valor = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public float value;
     }
 
     public class Dropdown : Behaviour
