@@ -124,7 +124,7 @@ namespace Juego
             Boton("Go", elegir, opciones.GuardarAlgunasCosas, menu.Irafase);
             Boton("Back", elegir, menu.Iramenuprincipal);
             menu.candado = Objeto("Padlock", elegir);
-            menu.textbloqueado = Texto("Locked", elegir, "Locked: race the championship to unlock it", false).gameObject;
+            menu.textbloqueado = Texto("Locked", elegir, "Race the championship to unlock it.", false).gameObject;
             opciones.oponets = Texto("CarsCount", elegir);
             menu.iacars = opciones.oponets.gameObject;
             menu.bmenos = Boton("CarsMinus", elegir, opciones.MenosCoches).gameObject;
