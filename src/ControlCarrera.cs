@@ -346,6 +346,7 @@ public class ControlCarrera : MonoBehaviour
         centesimas2 = 0;
         centesimas = 0;
         centesimas3 = 0;
+        mejorvuelta = 100000;
 
 
         AsignTablas();
@@ -564,9 +565,8 @@ public class ControlCarrera : MonoBehaviour
 
                         }
 
-                        // mejorvuelta is static and starts at 100000 hundredths (1000 s), so any
-                        // real lap beats it, and the record carries over while the class stays
-                        // loaded.
+                        // mejorvuelta starts each race at 100000 hundredths (1000 s), so any real
+                        // lap beats it.
                         if (mejorvuelta > centesimas2)
                         {
                             mejorvuelta = centesimas2;
@@ -1184,10 +1184,10 @@ public class ControlCarrera : MonoBehaviour
 
 
     /// <summary>
-    /// botonsiguPOs. In the championship the first press shows the standings; the next one moves
-    /// to the next stage when the player finished in the top four (the rule by which PuntosCamp
-    /// stores the points) and loads it, or the trophy scene after the last track; out of the top
-    /// four the same race is loaded again. Outside the championship it goes back to the menu.
+    /// botonsiguPOs. In the championship the first press shows the standings as PuntosCamp left
+    /// them, the second sorts them, and the third goes back to the menu, a stage further on when
+    /// the player finished in the top four (the rule by which PuntosCamp stores the points), or to
+    /// the trophy scene after the last track. Outside the championship it goes back to the menu.
     /// </summary>
     public void Siguiente()
     {
@@ -1197,6 +1197,9 @@ public class ControlCarrera : MonoBehaviour
             {
                 paneltempos.SetActive(false);
                 panelCamp.SetActive(true);
+            }
+            else if (!cocheactual[0].ptsasig)
+            {
                 OrdenarPunt();
             }
             else
@@ -1205,12 +1208,12 @@ public class ControlCarrera : MonoBehaviour
                 if (posi < 4)
                 {
                     fase++;
-                    PlayerPrefs.SetInt("Faseguardada", fase);
                 }
 
                 if (fase < Loadingsc.pistas.Length)
                 {
-                    SceneManager.LoadScene("Loading");
+                    PlayerPrefs.SetInt("Faseguardada", fase);
+                    SceneManager.LoadScene("M1");
                 }
                 else
                 {

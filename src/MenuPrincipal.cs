@@ -183,6 +183,14 @@ public class MenuPrincipal : MonoBehaviour
         }
 
 
+        // With a championship saved, the menu shows its car, so that car is what the Elegircoche
+        // call below stores again.
+        carCamSel = PlayerPrefs.GetInt("CarCamSel");
+        if (faseguardada != 0)
+        {
+            seleccionCoche = carCamSel;
+        }
+
         // Needs desbloqueos loaded first, because the lock state for the current car is computed
         // from it.
         Elegircoche();
@@ -191,8 +199,6 @@ public class MenuPrincipal : MonoBehaviour
         panelinfo.SetActive(true);
         panelcircuit.SetActive(false);
 
-
-        carCamSel = PlayerPrefs.GetInt("CarCamSel");
 
 
         // Countdown for the locked message. Cuentaatras3 lowers it once per second, so with 1 the

@@ -73,9 +73,11 @@ public class Opciones : MonoBehaviour {
         // A missing "CoChsMAx" key reads as 0, so MasCoches can never raise the opponent count
         // above its current value.
         cochesmax = PlayerPrefs.GetInt("CoChsMAx");
+        calidadgraficavalor = PlayerPrefs.GetInt("Calidad");
 
         slider1.value = sensibifloat1;
         slider2.value = sensibifloat2;
+        calidadgrafica.value = calidadgraficavalor;
 
         if (modocontroles == 0)
         {

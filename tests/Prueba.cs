@@ -25,7 +25,6 @@ namespace Pruebas
             Application.urlAbierta = null;
             Application.cerrada = false;
             MenuPrincipal.mododexojo = 0;
-            ControlCarrera.mejorvuelta = 100000;
             ControlCarrera.cocheseleccionado = 0;
             Loadingsc.fase = 0;
             Controlchek1.segundopunto = false;

@@ -164,14 +164,34 @@ namespace Pruebas
             Assert.Equal("china", Motor.escena);
         }
 
+        /// <summary>From the menu, Championship then Continue, on to the first frame of the race.</summary>
+        static void Continuar()
+        {
+            Tocar("Championship");
+            Tocar("Continue");
+            Motor.Fotograma();
+            Motor.Fotograma();
+        }
+
+        /// <summary>Next on the results three times: the standings, sorted, then on.</summary>
+        static void Siguientes(int posicion)
+        {
+            ControlCarrera.posi = posicion;
+            for (int i = 0; i < 3; i++)
+            {
+                Meta().Siguiente();
+            }
+            HastaEscena(0.05f);
+            Motor.Fotograma();
+        }
+
         [Fact]
-        public void Campeonato_PuntosClasificacionYSiguienteCarreraConElMismoCoche()
+        public void Campeonato_PuntosClasificacionYVueltaAlMenuQueDesbloqueaYContinua()
         {
             PlayerPrefs.SetInt("CoChsMAx", 2);
-            PlayerPrefs.SetInt("CarCamSel", 1);
             Cargar("barcelona");
             GameObject jugador = ControlCarrera.jugador;
-            Assert.Equal("Azul(Clone)", jugador.name);
+            Assert.Equal("Rojo(Clone)", jugador.name);
             ControlCarrera carrera = Meta();
             for (int i = 0; i < 300 && carrera.posicionestablaNombre[0].text == ""; i++)
             {
@@ -186,43 +206,72 @@ namespace Pruebas
             }
             Assert.Equal("2: Player", carrera.posicionestablaNombre[1].text);
             Motor.Esperar(1.1f);
-            Assert.Equal("+ 26", carrera.puntCarrera[0].text);
-            Assert.Equal("+ 20", carrera.puntCarrera[1].text);
             Assert.Equal(26, PlayerPrefs.GetInt("M.Schumacher"));
             Assert.Equal(20, PlayerPrefs.GetInt("player"));
 
             Tocar("Next");
             Assert.True(Visible("Standings"));
             Assert.False(Visible("Results"));
+            Assert.Equal("-player", carrera.puntCamptablaNombre[1].text);
+            Assert.Equal("+ 26", carrera.puntCarrera[0].text);
+            Assert.Equal("+ 20", carrera.puntCarrera[1].text);
+            Tocar("Next");
             Assert.Equal("1- M.Schumacher", carrera.puntCamptablaNombre[0].text);
             Assert.Equal("2- player", carrera.puntCamptablaNombre[1].text);
+            Assert.Equal("", carrera.puntCarrera[0].text);
             Assert.Equal(2, PlayerPrefs.GetInt("Posicioncam"));
             Tocar("Next");
             Motor.Fotograma();
-            Assert.Equal("monza", Motor.escena);
-            Assert.Equal("Azul(Clone)", ControlCarrera.jugador.name);
+            Assert.Equal("M1", Motor.escena);
             Assert.Equal(1, PlayerPrefs.GetInt("Faseguardada"));
 
-            Cargar("M1");
-            Tocar("Championship");
-            Assert.True(Visible("Continue"));
+            Tocar("QuickRace");
+            Tocar("Go");
+            Tocar("Next");
+            Assert.Equal("Italy", Texto("nombrecircuit"));
+            Assert.False(Visible("Padlock"));
+            Tocar("Back");
+            Tocar("Back");
+            Continuar();
+            Assert.Equal("monza", Motor.escena);
+            Assert.Equal("Rojo(Clone)", ControlCarrera.jugador.name);
         }
 
-        [Theory]
-        [InlineData(3, 9, "Copa", 10)]
-        [InlineData(4, 5, "australia", 5)]
-        public void Campeonato_ElUltimoTramoLlevaALaCopaYFueraDeLosCuatroSeRepite(int posicion, int fase, string escena, int faseDespues)
+        [Fact]
+        public void Campeonato_FueraDeLosCuatroSeRepiteYTrasElUltimoTramoLaCopaLoDesbloqueaTodo()
         {
             PlayerPrefs.SetInt("CoChsMAx", 5);
-            PlayerPrefs.SetInt("Faseguardada", fase);
-            Cargar("barcelona");
-            ControlCarrera.posi = posicion;
-            Meta().Siguiente();
-            Meta().Siguiente();
-            HastaEscena(0.05f);
+            PlayerPrefs.SetInt("Faseguardada", 8);
+            Cargar("M1");
+            Continuar();
+            Assert.Equal("silverstone", Motor.escena);
+            Siguientes(4);
+            Assert.Equal("M1", Motor.escena);
+            Continuar();
+            Assert.Equal("silverstone", Motor.escena);
+            Siguientes(3);
+            Continuar();
+            Assert.Equal("interlagos", Motor.escena);
+            Siguientes(0);
+            Assert.Equal("Copa", Motor.escena);
+            Assert.Equal(9, PlayerPrefs.GetInt("Faseguardada"));
+
+            Tocar("Continue");
+            Tocar("Continue");
             Motor.Fotograma();
-            Assert.Equal(escena, Motor.escena);
-            Assert.Equal(faseDespues, PlayerPrefs.GetInt("Faseguardada"));
+            Tocar("QuickRace");
+            for (int i = 0; i < 5; i++)
+            {
+                Tocar("Next");
+            }
+            Assert.False(Visible("Padlock"));
+            Tocar("Go");
+            for (int i = 0; i < 9; i++)
+            {
+                Tocar("Next");
+            }
+            Assert.Equal("Brazil", Texto("nombrecircuit"));
+            Assert.False(Visible("Padlock"));
         }
 
         [Fact]
@@ -242,6 +291,14 @@ namespace Pruebas
             Motor.Esperar(1.5f);
             Tocar("Next");
             Assert.Equal("M1", Motor.escena);
+
+            jugador = Carrera(2, 1);
+            Motor.Esperar(7);
+            Vuelta(jugador);
+            Motor.Esperar(1);
+            Vuelta(jugador);
+            Assert.Equal("Best: 00:01:28", Texto("recordvuelta"));
+            Assert.Equal("00:01:28", Meta().posicionesmejorV[0].text);
         }
 
         [Fact]

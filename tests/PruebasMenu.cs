@@ -165,15 +165,17 @@ namespace Pruebas
         }
 
         [Fact]
-        public void Campeonato_EmpiezaContinuaYBorraConSuPregunta()
+        public void Campeonato_EmpiezaContinuaConSuCocheYBorraConSuPregunta()
         {
+            PlayerPrefs.SetInt("Desbloqueos", 2);
             Cargar("M1");
             Tocar("Championship");
             Assert.False(Visible("Continue"));
             Tocar("NewChampionship");
             Assert.True(Visible("PanelElegirCoche"));
+            Tocar("Next");
             Tocar("Go");
-            Assert.Equal(0, PlayerPrefs.GetInt("CarCamSel"));
+            Assert.Equal(1, PlayerPrefs.GetInt("CarCamSel"));
             Motor.Fotograma();
             Assert.Equal("barcelona", Motor.escena);
 
@@ -181,11 +183,14 @@ namespace Pruebas
             PlayerPrefs.SetInt("player", 40);
             Cargar("M1");
             Assert.Equal(3, PlayerPrefs.GetInt("Desbloqueos"));
+            Tocar("QuickRace");
+            Tocar("Back");
             Tocar("Championship");
             Assert.True(Visible("Continue"));
             Tocar("Continue");
             Motor.Fotograma();
             Assert.Equal("barein", Motor.escena);
+            Assert.Equal("Azul(Clone)", ControlCarrera.jugador.name);
 
             Cargar("M1");
             Tocar("Championship");

@@ -58,6 +58,9 @@ namespace Pruebas
             Tocar("Options");
             Assert.True(De<Toggle>("Gyroscope").isOn);
             Assert.False(De<Toggle>("Buttons").isOn);
+            Assert.Equal(2, De<Dropdown>("Quality").value);
+            Tocar("Save");
+            Assert.Equal(2, PlayerPrefs.GetInt("Calidad"));
         }
 
         [Fact]

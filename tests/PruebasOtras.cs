@@ -128,7 +128,7 @@ namespace Pruebas
         [Fact]
         public void Copa_GiraYLaSegundaPulsacionBorraElCampeonatoYVuelveAlMenu()
         {
-            PlayerPrefs.SetInt("Faseguardada", 10);
+            PlayerPrefs.SetInt("Faseguardada", 9);
             PlayerPrefs.SetInt("CarCamSel", 4);
             PlayerPrefs.SetInt("A.Senna", 80);
             Cargar("Copa");
