@@ -17,7 +17,7 @@ namespace Juego
             + " | hold NAME|Z|X | release NAME|Z|X | wait SECONDS | screen | quit";
 
         readonly TextWriter salida;
-        string escenaMostrada;
+        int cargaMostrada;
 
         public Consola(TextWriter salida)
         {
@@ -50,11 +50,12 @@ namespace Juego
                 salida.WriteLine(error);
                 return true;
             }
-            // A scene just loaded runs its first frame, so that what Start shows is on screen.
-            while (Motor.escena != escenaMostrada && partes[0] != "quit")
+            // A scene just loaded, or loaded again, runs its first frame, so that what Start shows
+            // is on screen.
+            while (Motor.cargas != cargaMostrada && partes[0] != "quit")
             {
                 salida.WriteLine("== Scene " + Motor.escena + " ==");
-                escenaMostrada = Motor.escena;
+                cargaMostrada = Motor.cargas;
                 Motor.Fotograma();
             }
             if (partes[0] != "quit")
@@ -210,7 +211,7 @@ namespace Juego
             CheckInput tactil = g.GetComponent<CheckInput>();
             if (tactil != null)
             {
-                return "(" + g.name + (tactil.isButtonPressed ? ", held)" : ")");
+                return "(" + g.name + (tactil.isButtonPressed ? ", held)" : ")") + Lugar(g.transform);
             }
             return null;
         }

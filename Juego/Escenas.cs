@@ -297,11 +297,23 @@ namespace Juego
 
             Transform enCarrera = Lienzo("CanvasInGame");
             GameObject controles = Objeto("Controles", enCarrera);
-            Objeto("GasButton", controles.transform).AddComponent<CheckInput>();
-            Objeto("BrakeButton", controles.transform).AddComponent<CheckInput>();
-            Objeto("LeftTurnButton", controles.transform).AddComponent<CheckInput>();
-            Objeto("RightTurnButton", controles.transform).AddComponent<CheckInput>();
+            // The touch buttons stand where Moverui.ResetearPosicions puts them, until Moverui
+            // loads the stored layout; the gyroscope scheme's two are not on screen in a race.
+            Moverui mover = enCarrera.gameObject.AddComponent<Moverui>();
+            mover.gas = TactilEn("GasButton", controles.transform, 1076.164f, 163.5767f);
+            mover.brake = TactilEn("BrakeButton", controles.transform, 874.8191f, 165.1917f);
+            mover.izquierda = TactilEn("LeftTurnButton", controles.transform, 135.4664f, 167.0705f);
+            mover.derecha = TactilEn("RightTurnButton", controles.transform, 360.4029f, 167.0607f);
+            mover.gasGiros = Objeto("GasGyroButton", controles.transform, false);
+            mover.brakeG = Objeto("BrakeGyroButton", controles.transform, false);
             enCarrera.gameObject.AddComponent<MenuPausa>().paneles = new GameObject[] { controles, Objeto("Pause", enCarrera) };
+        }
+
+        static GameObject TactilEn(string nombre, Transform padre, float x, float y)
+        {
+            GameObject boton = Objeto(nombre, padre, new Vector3(x, y, 0));
+            boton.AddComponent<CheckInput>();
+            return boton;
         }
     }
 }

@@ -75,8 +75,10 @@ namespace Juego
             control.mobileInput = true;
             control.GearRatio = new float[] { 23f, 17.9f, 13.9f, 10.8f, 8.4f, 6.5f };
             control.velocidadruedaMarcha = new float[] { 0, 40, 70, 100, 130, 160 };
-            control.EngineTorke = 20;
-            control.maxEngineRPM = 16000;
+            // Enough torque for the AI cars' top speed in sixth gear, and a shift point that each
+            // gear reaches before its speed levels off.
+            control.EngineTorke = 50;
+            control.maxEngineRPM = 12600;
             control.minEngineRpm = 9000;
             control.corteRpm = 17000;
             control.frenodeRueda = 200;
@@ -121,6 +123,9 @@ namespace Juego
             ia.GearRatio = marchasIA;
             ia.EngineTorke = 24;
             ia.downForce = 0.5f;
+            // Under the rear wheels' launch torque (EngineTorke by the first gear), so that the
+            // launch rule's braked front wheels let the car pull away.
+            ia.frenotorque = 500;
             ia.sombra = Objeto("Sombra", coche.transform);
             ia.salidarallodelanteroIzquierda = Rayo("RayoDelanteroIzquierdo", coche, -0.9f, 2.2f);
             ia.salidarallodelanteroDerecha = Rayo("RayoDelanteroDerecho", coche, 0.9f, 2.2f);

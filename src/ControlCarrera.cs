@@ -327,6 +327,10 @@ public class ControlCarrera : MonoBehaviour
         semarojo = GameObject.Find("rojopanel");
         semambar = GameObject.Find("ambarpanel");
         semaverde = GameObject.Find("verdepanel");
+        // Found while they are on; they go off here and Cuentaatras lights them one by one.
+        semarojo.SetActive(false);
+        semambar.SetActive(false);
+        semaverde.SetActive(false);
 
         posText.text = "Pos: " + (posicionjugador + 1).ToString() + "/" + participantes.ToString();
         // Starts the hundredths clock immediately. The counters are zeroed below so that race time

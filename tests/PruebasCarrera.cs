@@ -50,7 +50,9 @@ namespace Pruebas
             GameObject jugador = Carrera(2, 6);
             Assert.Equal("Pos: 2/2", Texto("posicion"));
             Assert.Equal("Lap: 0/6", Texto("vueltas"));
-            Motor.Esperar(2.05f);
+            Motor.Esperar(1.9f);
+            Assert.False(Visible("rojopanel") || Visible("ambarpanel") || Visible("verdepanel"));
+            Motor.Esperar(0.15f);
             Assert.True(Visible("rojopanel") && !Visible("ambarpanel"));
             Assert.False(ControlCocheIA2.salida);
             Motor.Esperar(2);

@@ -44,12 +44,12 @@ namespace Pruebas
             Motor.Esperar(3.9f);
             Assert.Equal(0, coche.velocidad);
             Assert.Equal(0, coche.ruedascollider[2].motorTorque);
-            Motor.Esperar(1);
+            Motor.Esperar(0.5f);
             Assert.True(coche.velocidad > 20);
             Assert.Equal(0, coche.CurrentGear);
             Motor.Esperar(10);
-            Assert.True(coche.velocidad > 150);
-            Assert.True(coche.CurrentGear >= 3);
+            Assert.True(coche.velocidad > 200);
+            Assert.Equal(5, coche.CurrentGear);
 
             Pulsar("GasButton", false);
             Motor.Esperar(0.04f);
@@ -106,7 +106,7 @@ namespace Pruebas
             GameObject jugador = CarreraRapida();
             CarControl2 coche = jugador.GetComponent<CarControl2>();
             Pulsar("GasButton", true);
-            Motor.Esperar(7);
+            Motor.Esperar(5);
             Pulsar("LeftTurnButton", true);
             Motor.Esperar(0.1f);
             Assert.True(coche.ruedascollider[0].steerAngle < -5);
@@ -250,7 +250,8 @@ namespace Pruebas
             Assert.True(coche.acelerador < 0);
             Assert.True(Avance(ia) < 0);
 
-            obstaculo.transform.position = new Vector3(0, 0, 900);
+            // The other copy of the prefab waits in the zone, which this car still enters.
+            obstaculo.transform.position = new Vector3(20, 0, 30);
             GameObject zona = Zona("Frenada", null, new Vector3(0, 0, 30), "Zonafrenada");
             zona.AddComponent<VelocidadesPaso>().velocidadpaso = 100;
             ia.transform.position = Vector3.zero;

@@ -148,6 +148,11 @@ namespace Pruebas
             Tocar("ResetLayout");
             Assert.Equal(1075.973f, GameObject.Find("GasGyroImage").transform.position.x, 3);
             Assert.Equal(1096.164f, GameObject.Find("GasImage").transform.position.x, 3);
+
+            Cargar("barcelona");
+            Transform boton = GameObject.Find("GasButton").transform;
+            Assert.Equal(1096.164f, boton.position.x, 3);
+            Assert.Equal(1.1f, boton.localScale.x, 3);
         }
     }
 }

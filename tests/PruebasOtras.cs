@@ -68,6 +68,7 @@ namespace Pruebas
             Mover(jugador, 0, 800, 0.6f);
             Mover(jugador, 60, 500, 0.6f);
             Assert.Equal("1", Texto("posicion"));
+            Assert.True(GameObject.Find("IAferraro(Clone)").GetComponent<ControlCocheIA>().velocidad > 60);
 
             for (int vuelta = 0; vuelta < 4; vuelta++)
             {

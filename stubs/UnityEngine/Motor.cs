@@ -45,6 +45,8 @@ namespace UnityEngine
 
         public static string escena { get; private set; }
         public static long fotogramas { get; private set; }
+        /// <summary>How many scenes have loaded, so that a scene loaded again is seen as new.</summary>
+        public static int cargas { get; private set; }
         public static double tiempo { get { return fotogramas * (double)paso; } }
 
         /// <summary>Errors thrown by the scripts; like Unity, the engine prints them and goes on.</summary>
@@ -91,6 +93,7 @@ namespace UnityEngine
             if (!escenas.ContainsKey(nombre)) { throw new ArgumentException("Scene '" + nombre + "' is not registered"); }
             VaciarMundo();
             escena = nombre;
+            cargas++;
             construyendo = true;
             try { escenas[nombre](); }
             finally { construyendo = false; }
@@ -205,10 +208,16 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                string texto = e.GetType().Name + ": " + e.Message + " (" + b.GetType().Name + "." + metodo + ")";
-                errores.Add(texto);
-                Console.Error.WriteLine("Error: " + texto);
+                Error(e, b.GetType().Name + "." + metodo);
             }
+        }
+
+        /// <summary>Prints and keeps the error that a script's code threw where it ran.</summary>
+        internal static void Error(Exception e, string donde)
+        {
+            string texto = e.GetType().Name + ": " + e.Message + " (" + donde + ")";
+            errores.Add(texto);
+            Console.Error.WriteLine("Error: " + texto);
         }
 
         internal static void Registrar(GameObject g)

@@ -9,13 +9,19 @@ namespace UnityEngine
     public class Object
     {
         static int ultimoId;
-        internal readonly int id = ++ultimoId;
+        internal int id = ++ultimoId;
         internal bool destruido;
         string nombre;
 
         public virtual string name { get { return nombre; } set { nombre = value; } }
 
-        internal Object Copiar() { return (Object)MemberwiseClone(); }
+        /// <summary>A copy of the fields, with an id of its own.</summary>
+        internal Object Copiar()
+        {
+            Object copia = (Object)MemberwiseClone();
+            copia.id = ++ultimoId;
+            return copia;
+        }
 
         public static void Destroy(Object objeto) { Motor.Destruir(objeto); }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.UI and UnityEngine.Events): plain UI components with
 // the members that the game scripts and the start call. Changing a toggle or a dropdown calls its
-// listeners, as in Unity. Not the engine.
+// listeners, as in Unity; a listener's error is printed and the others still run. Not the engine.
 using System;
 using System.Collections.Generic;
 
@@ -10,14 +10,28 @@ namespace UnityEngine.Events
     {
         readonly List<Action> oyentes = new List<Action>();
         public void AddListener(Action call) { oyentes.Add(call); }
-        public void Invoke() { foreach (Action a in oyentes.ToArray()) { a(); } }
+        public void Invoke()
+        {
+            foreach (Action a in oyentes.ToArray())
+            {
+                try { a(); }
+                catch (Exception e) { Motor.Error(e, a.Method.DeclaringType.Name + "." + a.Method.Name); }
+            }
+        }
     }
 
     public class UnityEvent<T>
     {
         readonly List<Action<T>> oyentes = new List<Action<T>>();
         public void AddListener(Action<T> call) { oyentes.Add(call); }
-        public void Invoke(T valor) { foreach (Action<T> a in oyentes.ToArray()) { a(valor); } }
+        public void Invoke(T valor)
+        {
+            foreach (Action<T> a in oyentes.ToArray())
+            {
+                try { a(valor); }
+                catch (Exception e) { Motor.Error(e, a.Method.DeclaringType.Name + "." + a.Method.Name); }
+            }
+        }
     }
 }
 
