@@ -830,6 +830,8 @@ public class MenuPrincipal : MonoBehaviour
     public void ContinuarOEmpezarCampeonato()
     {
         mododexojo = 0;
+        // Stores the car on screen as the championship's car, as each arrow press does.
+        Elegircoche();
         m_campeonato.SetActive(false);
         Elegircochemenu();
     }
@@ -873,11 +875,13 @@ public class MenuPrincipal : MonoBehaviour
     }
 
     /// <summary>
-    /// Deletes every PlayerPrefs key, including progress, unlocks and all options.
+    /// Deletes every PlayerPrefs key, including progress, unlocks and all options, and starts
+    /// again from the splash, which writes a first run's values.
     /// </summary>
     public void BorrarAllPrefs()
     {
         PlayerPrefs.DeleteAll();
+        SceneManager.LoadScene("Presentacion");
 
     }
 

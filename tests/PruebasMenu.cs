@@ -169,15 +169,18 @@ namespace Pruebas
         {
             PlayerPrefs.SetInt("Desbloqueos", 2);
             Cargar("M1");
+            Tocar("QuickRace");
+            Tocar("Next");
+            Tocar("Back");
             Tocar("Championship");
             Assert.False(Visible("Continue"));
             Tocar("NewChampionship");
             Assert.True(Visible("PanelElegirCoche"));
-            Tocar("Next");
             Tocar("Go");
             Assert.Equal(1, PlayerPrefs.GetInt("CarCamSel"));
             Motor.Fotograma();
             Assert.Equal("barcelona", Motor.escena);
+            Assert.Equal("Azul(Clone)", ControlCarrera.jugador.name);
 
             PlayerPrefs.SetInt("Faseguardada", 3);
             PlayerPrefs.SetInt("player", 40);
@@ -205,6 +208,7 @@ namespace Pruebas
         [Fact]
         public void Menu_VersionCompletaAnunciosYBorrarTodo()
         {
+            PlayerPrefs.SetInt("Faseguardada", 3);
             Cargar("M1");
             Assert.True(Chartboost.autoCache);
             Tocar("FullVersion");
@@ -221,6 +225,15 @@ namespace Pruebas
 
             Tocar("EraseAll");
             Assert.Equal(0, PlayerPrefs.GetInt("Oponentes"));
+            Assert.Equal(Escenas.splash, Motor.escena);
+            HastaEscena(11);
+            Motor.Fotograma();
+            Tocar("Championship");
+            Assert.False(Visible("Continue"));
+            Tocar("NewChampionship");
+            Tocar("Go");
+            Motor.Esperar(0.1f);
+            Assert.Equal("Pos: 10/10", Texto("posicion"));
         }
     }
 }
