@@ -51,6 +51,18 @@ namespace Pruebas
             Assert.True(coche.velocidad > 200);
             Assert.Equal(5, coche.CurrentGear);
 
+            // At top speed each turn button still turns its own way.
+            float rumbo = jugador.transform.rotation.rumbo;
+            Pulsar("RightTurnButton", true);
+            Motor.Esperar(0.3f);
+            Pulsar("RightTurnButton", false);
+            Assert.True(jugador.transform.rotation.rumbo > rumbo + 2);
+            rumbo = jugador.transform.rotation.rumbo;
+            Pulsar("LeftTurnButton", true);
+            Motor.Esperar(0.3f);
+            Pulsar("LeftTurnButton", false);
+            Assert.True(jugador.transform.rotation.rumbo < rumbo - 2);
+
             Pulsar("GasButton", false);
             Motor.Esperar(0.04f);
             Assert.Equal(coche.frenodeRueda, coche.ruedascollider[3].brakeTorque);
