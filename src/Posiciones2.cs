@@ -132,12 +132,12 @@ public class Posiciones2 : MonoBehaviour
 					// shown in red.
 					diferenciaVueltas = centesimas2 - centVuelAnte;
 					CalcularTiempoDiff (diferenciaVueltas);
+				}
 
-					//Tiempo Record
-					if (record > centVuelAnte) {
-						record = centVuelAnte;
-						CalcularTiempoRecorg (record);
-					}
+				//Tiempo Record
+				if (record > centesimas2) {
+					record = centesimas2;
+					CalcularTiempoRecorg (record);
 				}
 				CalcularTiempo (centesimas2);
 			}
@@ -154,7 +154,8 @@ public class Posiciones2 : MonoBehaviour
 			vueltavalida = true;
 
 			//Calcular tiempo final
-			if (vueltas == vueltasTotales) {
+			// vueltasTotales + 1 crossings end the last lap, since the first one only starts lap 1.
+			if (vueltas == vueltasTotales + 1) {
 				CalcularTiempoJuego ();
 			}
 		}
@@ -309,11 +310,11 @@ public class Posiciones2 : MonoBehaviour
 	{
 		
 		// Pairwise swaps: more checkpoints passed ranks ahead. On equal checkpoints, the car
-		// nearer its next checkpoint ranks ahead. Pairs whose nombre matches are skipped.
+		// nearer its next checkpoint ranks ahead. A car is not compared with itself.
 		for (int i = 0; i < coches.Length; i++) {
 			for (int j = coches.Length - 1; j >= 0; j--) {
 
-				if (cocheactual [i].puntoCT == cocheactual [j].puntoCT && cocheactual [i].nombre != cocheactual [j].nombre) {
+				if (cocheactual [i].puntoCT == cocheactual [j].puntoCT && i != j) {
 					if (cocheactual [i].distancia < cocheactual [j].distancia) {
 						if (cocheactual [i].posicion > cocheactual [j].posicion) {
 							int c = cocheactual [i].posicion;
@@ -327,7 +328,7 @@ public class Posiciones2 : MonoBehaviour
 							cocheactual [j].posicion = c;
 						}
 					}
-				} else if (cocheactual [i].puntoCT != cocheactual [j].puntoCT && cocheactual [i].nombre != cocheactual [j].nombre) {
+				} else if (cocheactual [i].puntoCT != cocheactual [j].puntoCT && i != j) {
 					if (cocheactual [i].puntoCT > cocheactual [j].puntoCT) {
 						if (cocheactual [i].posicion > cocheactual [j].posicion) {
 							int c = cocheactual [i].posicion;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Juego;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +20,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void Posiciones2_ConElJugadorEnElTercerHuecoMuestraSuPuestoYCronometraCadaVuelta()
+        public void Posiciones2_ConElJugadorEnElCuartoHuecoMuestraSuPuestoYCronometraCadaVuelta()
         {
             Escena(() =>
             {
@@ -33,12 +34,12 @@ namespace Pruebas
                 Construir.Texto("diferenciatiempos", lienzo);
                 jugador = Coche("Rojo", 0, 0);
                 carrera = Zona("Meta", null, Vector3.zero, "Untagged").AddComponent<Posiciones2>();
-                carrera.participantes = 3;
-                carrera.posicionjugador = 2;
-                carrera.vueltasTotales = 5;
+                carrera.participantes = 4;
+                carrera.posicionjugador = 3;
+                carrera.vueltasTotales = 3;
                 carrera.jugador = jugador;
-                carrera.posparrilla = new Transform[3];
-                for (int i = 0; i < 3; i++)
+                carrera.posparrilla = new Transform[4];
+                for (int i = 0; i < 4; i++)
                 {
                     carrera.posparrilla[i] = Objeto("Parrilla" + i, null, new Vector3(0, 0, -12 - 8 * i)).transform;
                 }
@@ -59,10 +60,26 @@ namespace Pruebas
                 Zona("Control2", null, new Vector3(0, 0, -900), "Untagged").AddComponent<Controlchek1>();
             });
             Assert.Equal("IAferraro(Clone)", GameObject.Find("IAferraro(Clone)").name);
-            Assert.Equal(-28, jugador.transform.position.z);
-            Motor.Esperar(1.5f);
+            Assert.Equal(-36, jugador.transform.position.z);
+            Motor.Esperar(1.2f);
+            Assert.Equal("4", Texto("posicion"));
+
+            // Before the start the cars change places twice; the text shows each ranking half a
+            // second later. The player's place is right only if the AI cars are ranked against
+            // each other too, and the first to pass a checkpoint goes ahead of all.
+            GameObject[] ia = Motor.Raices().Where(g => g.name == "IAferraro(Clone)").ToArray();
+            Mover(ia[2], 0, -10, 0);
+            Mover(ia[1], 0, -20, 0);
+            Mover(jugador, 0, -30, 0);
+            Mover(ia[0], 0, -40, 0.5f);
+            Mover(ia[0], 0, 60, 0);
+            Mover(jugador, 0, -20, 0);
+            Mover(ia[2], 0, -30, 0);
+            Mover(ia[1], 0, -40, 0.5f);
             Assert.Equal("3", Texto("posicion"));
-            Motor.Esperar(3);
+            Motor.Esperar(0.5f);
+            Assert.Equal("2", Texto("posicion"));
+            Motor.Esperar(1.8f);
             Assert.True(ControlCocheIA.salida && Coches.CarControl2.salida);
             Mover(jugador, 0, 100, 0.6f);
             Mover(jugador, 0, 800, 0.6f);
@@ -70,18 +87,27 @@ namespace Pruebas
             Assert.Equal("1", Texto("posicion"));
             Assert.True(GameObject.Find("IAferraro(Clone)").GetComponent<ControlCocheIA>().velocidad > 60);
 
-            for (int vuelta = 0; vuelta < 4; vuelta++)
+            // Three laps of 2.16, 1.16 and 3.16 s: the record follows the lap just ended, and the
+            // total comes when the last one ends.
+            float[] esperas = { 2, 1, 3 };
+            for (int vuelta = 0; vuelta < 3; vuelta++)
             {
                 Mover(jugador, 0, 0, 0.04f);
-                Mover(jugador, 0, 20, 1 + vuelta);
+                Mover(jugador, 0, 20, esperas[vuelta]);
+                if (vuelta == 2)
+                {
+                    Assert.Equal("00:01:16", Texto("crono4"));
+                }
                 Mover(jugador, 60, 0, 0.04f);
                 Mover(jugador, 0, -900, 0.04f);
                 Mover(jugador, 0, -20, 0.04f);
             }
+            Mover(jugador, 0, 0, 0.04f);
             Assert.Equal("4", Texto("vuelta"));
             Assert.Equal("00:03:16", carrera.tiempoVuelta[2]);
-            Assert.Equal("+00:01:00", Texto("crono3"));
+            Assert.Equal("+00:02:00", Texto("crono3"));
             Assert.Equal("00:01:16", Texto("crono4"));
+            Assert.Equal("00:06:48", Texto("crono5"));
         }
 
         [Fact]
