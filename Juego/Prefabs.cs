@@ -81,7 +81,7 @@ namespace Juego
             control.maxEngineRPM = 12600;
             control.minEngineRpm = 9000;
             // CarControl2 takes a tenth of the speed in km/h off the steering, so at the car's top
-            // speed of 221 km/h each turn button still turns its own way.
+            // speed of 221 km/h the turn buttons still steer.
             control.maxgiro = 25;
             control.corteRpm = 17000;
             control.frenodeRueda = 200;

@@ -647,10 +647,9 @@ public class ControlCarrera : MonoBehaviour
                     if (crutchi == cocheactual[i].cocheobjecto) // Condicion para saber que cubo es player y cual no.
                     {
 
-                        // The 6000 floor means only the placeholder best time (999999999) or a lap
-                        // of at least 60 seconds gets recorded. The first crossing
+                        // Every lap is recorded, however short. The first crossing
                         // (vueltasrecorridas 0) only sets t_anterior.
-                        if (cocheactual[i].mejorTiempo >= 6000 && cocheactual[i].vueltasrecorridas != 0)//Almacenar algunas vueltas que si que miden centesimas de vuelta.
+                        if (cocheactual[i].vueltasrecorridas != 0)//Almacenar algunas vueltas que si que miden centesimas de vuelta.
                         {
                             // Opponent lap time is the shared race clock (centesimas3) minus the
                             // clock value saved when this car last crossed, so it needs no per-car

@@ -163,13 +163,19 @@ public class ControlCoche1 : MonoBehaviour
 		float thrustTorque;
 
 
-		// All four wheels get the same torque whatever accel is; only off cuts it.
+		// All four wheels get the same torque, scaled by accel; off cuts it. Outside a braking
+		// zone the foot brake works on all four wheels and the handbrake on the rear pair, with
+		// freno at full input.
 		if (off == false) {
-			thrustTorque = EngineTorke * GearRatio [CurrentGear];
+			thrustTorque = EngineTorke * GearRatio [CurrentGear] * accel;
 			rueda1.motorTorque = thrustTorque;
 			rueda2.motorTorque = thrustTorque;
 			rueda3.motorTorque = thrustTorque;
 			rueda4.motorTorque = thrustTorque;
+			rueda1.brakeTorque = freno * footbrake;
+			rueda2.brakeTorque = freno * footbrake;
+			rueda3.brakeTorque = freno * Mathf.Max (footbrake, frenoMano);
+			rueda4.brakeTorque = freno * Mathf.Max (footbrake, frenoMano);
 		} else if (off == true) {
 			thrustTorque = 0;
 			rueda1.motorTorque = 0;

@@ -238,6 +238,10 @@ public class ControlCocheIA : MonoBehaviour {
 
 			AutoFrenar();
 		} else {
+			// The engine cut of a slide ends with it, unless a braking zone still holds it.
+			if (esp && activafrenada==false) {
+				frenadaoff=false;
+			}
 			esp=false;
 		}
 

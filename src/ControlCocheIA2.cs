@@ -324,6 +324,10 @@ public class ControlCocheIA2 : MonoBehaviour
         distoponente = 2 - hit.distance;
         nogirarizquierda = true;
       }
+      else
+      {
+        nogirarizquierda = false;
+      }
     }
     else
     {
@@ -338,6 +342,10 @@ public class ControlCocheIA2 : MonoBehaviour
         distoponente = 2 - hit.distance;
         nogirarderecha = true;
 
+      }
+      else
+      {
+        nogirarderecha = false;
       }
     }
     else
@@ -386,6 +394,8 @@ public class ControlCocheIA2 : MonoBehaviour
     // The second ray is cast only when the first misses, so hitEQ holds whichever ray hit first.
     if (Physics.Raycast(rayDI2, out hitEQ, largoraycastRebufo) || Physics.Raycast(rayDDD2, out hitEQ, largoraycastRebufo))
     {
+      // The dodge holds only while the checks below still call for it.
+      eskivar2 = false;
       if (hitEQ.transform.tag == "Player" || hitEQ.transform.tag == "Playeryo")
       {
         eskivar = false;

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Lets the player pick each touch button in turn and move it in steps of 10 units or scale it in
-/// steps of 0.1. The offsets are always taken from where the button was when it was selected.
+/// steps of 0.1. The offsets are always taken from where the button was when it was selected or
+/// last reset.
 /// </summary>
 public class Moverui : MonoBehaviour {
 
@@ -198,6 +199,13 @@ public class Moverui : MonoBehaviour {
 
             izquierda.transform.position = new Vector3(135.4664f, 167.0705f, 0);
             izquierda.transform.localScale = new Vector3(1, 1, 1);
+        }
+        // The selected button's next steps start from where the reset put it.
+        if (botonamover != null)
+        {
+            posinicialX = botonamover.transform.position.x;
+            posinicialY = botonamover.transform.position.y;
+            tamañoinicial = botonamover.transform.localScale.x;
         }
         Gravar();
     }

@@ -301,6 +301,16 @@ namespace Pruebas
             Vuelta(jugador);
             Assert.Equal("Best: 00:01:28", Texto("recordvuelta"));
             Assert.Equal("00:01:28", Meta().posicionesmejorV[0].text);
+
+            // A rival's laps under a minute count too, so it finishes.
+            Carrera(2, 2);
+            Motor.Esperar(7);
+            GameObject rival = GameObject.Find("IAazul(Clone)");
+            for (int i = 0; i < 3; i++)
+            {
+                Vuelta(rival);
+            }
+            Assert.Equal("1: M.Schumacher", Meta().posicionestablaNombre[0].text);
         }
 
         [Fact]

@@ -62,6 +62,12 @@ namespace Pruebas
             Motor.Esperar(0.3f);
             Pulsar("LeftTurnButton", false);
             Assert.True(jugador.transform.rotation.rumbo < rumbo - 2);
+            // With a narrower range the steering ends at top speed instead of turning the other way.
+            coche.maxgiro = 20;
+            Pulsar("RightTurnButton", true);
+            Motor.Esperar(0.04f);
+            Assert.Equal(0, coche.volante);
+            Pulsar("RightTurnButton", false);
 
             Pulsar("GasButton", false);
             Motor.Esperar(0.04f);
@@ -110,6 +116,14 @@ namespace Pruebas
             Input.SoltarTecla(KeyCode.Z);
             Motor.Fotograma();
             Assert.Equal(0, coche.frenoboton);
+            // and the keyboard's axes drive and steer.
+            Input.FijarEje("Vertical", 1);
+            Input.FijarEje("Horizontal", -1);
+            Motor.Esperar(0.1f);
+            Assert.Equal(1, coche.aceleradorBoton);
+            Assert.True(coche.volante < 0);
+            Input.FijarEje("Vertical", 0);
+            Input.FijarEje("Horizontal", 0);
         }
 
         [Fact]
@@ -193,6 +207,12 @@ namespace Pruebas
             Assert.Equal(0, cocheUno.rueda1.brakeTorque);
             cocheUno.Move(0, 1, 0, 0);
             Assert.True(cocheUno.rueda2.motorTorque > 0);
+            cocheUno.Move(0, 0, 1, 0);
+            Assert.Equal(0, cocheUno.rueda2.motorTorque);
+            Assert.Equal(cocheUno.freno, cocheUno.rueda1.brakeTorque);
+            cocheUno.Move(0, 0, 0, 1);
+            Assert.Equal(0, cocheUno.rueda1.brakeTorque);
+            Assert.Equal(cocheUno.freno, cocheUno.rueda4.brakeTorque);
         }
 
         static GameObject ia, obstaculo;
@@ -241,10 +261,22 @@ namespace Pruebas
             Assert.Equal(2, Decision(120, 30, 10));
             Assert.True(coche.eskivar2);
             Assert.Same(obstaculo, coche.cocheobstaculo);
+            Decision(100, 100, 10);
+            Assert.False(coche.eskivar2);
             obstaculo.transform.position = new Vector3(0, 0, 500);
             Motor.Esperar(0.02f);
             Assert.Equal(1, coche.decisionesIA);
             Assert.False(coche.eskivar2);
+
+            // A rival alongside keeps the car from turning into it; a barrier there does not.
+            ia.transform.position = Vector3.zero;
+            obstaculo.transform.position = new Vector3(-2.6f, 0, 2);
+            Motor.Esperar(0.02f);
+            Assert.True(coche.nogirarizquierda);
+            obstaculo.tag = "vallas";
+            obstaculo.transform.GetChild(0).tag = "vallas";
+            Motor.Esperar(0.02f);
+            Assert.False(coche.nogirarizquierda);
         }
 
         [Fact]
@@ -324,6 +356,15 @@ namespace Pruebas
             Assert.Same(obstaculo, coche.cocheoblectivo);
             Assert.True(ia.GetComponent<WaypointProgressTracker>().estaadelantando);
             Assert.Equal(coche.EngineTorke * coche.GearRatio[0], coche.ruedascollider[0].motorTorque);
+
+            // With no car ahead a slide cuts the engine only while it lasts.
+            obstaculo.transform.position = new Vector3(0, 0, 500);
+            coche.ruedascollider[2].deslizamientoLateral = 0.5f;
+            Motor.Esperar(0.1f);
+            Assert.Equal(0, coche.ruedascollider[0].motorTorque);
+            coche.ruedascollider[2].deslizamientoLateral = 0;
+            Motor.Esperar(0.1f);
+            Assert.True(coche.ruedascollider[0].motorTorque > 0);
         }
 
         [Fact]

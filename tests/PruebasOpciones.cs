@@ -147,6 +147,8 @@ namespace Pruebas
             Assert.Equal("GAS", Texto("Selected"));
             Tocar("ResetLayout");
             Assert.Equal(1075.973f, GameObject.Find("GasGyroImage").transform.position.x, 3);
+            Tocar("MoveLeft");
+            Assert.Equal(1065.973f, GameObject.Find("GasGyroImage").transform.position.x, 3);
             Assert.Equal(1096.164f, GameObject.Find("GasImage").transform.position.x, 3);
 
             Cargar("barcelona");

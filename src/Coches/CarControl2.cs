@@ -82,7 +82,8 @@ namespace Coches{
         private CheckInput rightTurnButtonScriptObject;
         public float horizontalInput;
         /// <summary>
-        /// Set by the race at the green light; until then the gas button gives no throttle.
+        /// Set by the race at the green light; until then neither the gas button nor the keyboard
+        /// gives throttle.
         /// </summary>
         public static bool salida;
 
@@ -128,10 +129,10 @@ namespace Coches{
                 leftTurnButton = GameObject.Find("LeftTurnButton");
                 rightTurnButton = GameObject.Find("RightTurnButton");
 
-                gasButtonScriptObject = gasButton.GetComponent<CheckInput>();
-                brakeButtonScriptObject = brakeButton.GetComponent<CheckInput>();
-                leftTurnButtonScriptObject = leftTurnButton.GetComponent<CheckInput>();
-                rightTurnButtonScriptObject = rightTurnButton.GetComponent<CheckInput>();
+                gasButtonScriptObject = gasButton?.GetComponent<CheckInput>();
+                brakeButtonScriptObject = brakeButton?.GetComponent<CheckInput>();
+                leftTurnButtonScriptObject = leftTurnButton?.GetComponent<CheckInput>();
+                rightTurnButtonScriptObject = rightTurnButton?.GetComponent<CheckInput>();
             }
         }
 
@@ -146,6 +147,12 @@ namespace Coches{
                 ControlBrakes(brakeButtonScriptObject.isButtonPressed);
                 ControlLeftTurn(leftTurnButtonScriptObject.isButtonPressed);
                 ControlRightTurn(rightTurnButtonScriptObject.isButtonPressed);
+            }
+            else
+            {
+                // Without the touch buttons the keyboard's axes drive and steer.
+                Conduccion();
+                horizontalInput = Input.GetAxis("Horizontal");
             }
         }
 
@@ -269,9 +276,9 @@ namespace Coches{
                 GetComponent<AudioSource>().pitch = 1.6f;
             }
 
-            // Steering narrows with speed: with maxgiro 20, 100 km/h allows 10 degrees.
-            // horizontalInput is -1, 0 or 1.
-            volante = (maxgiro - velocidad / 10) * horizontalInput;
+            // Steering narrows with speed: with maxgiro 20, 100 km/h allows 10 degrees, and from
+            // 200 km/h none. horizontalInput runs from -1 to 1.
+            volante = Mathf.Max(maxgiro - velocidad / 10, 0) * horizontalInput;
 
 
             ruedascollider[0].steerAngle = volante;
@@ -337,7 +344,7 @@ namespace Coches{
         {
             if (engineRPM < corteRpm)
             {
-                if (Input.GetAxis("Vertical") > 0.1f)
+                if (Input.GetAxis("Vertical") > 0.1f && salida)
                 {
                     aceleradorBoton = 1;
                 }

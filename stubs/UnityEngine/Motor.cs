@@ -403,16 +403,24 @@ namespace UnityEngine
 
     public enum KeyCode { X, Z }
 
-    /// <summary>Keys are set by whoever plays the engine's part; it sets no axis.</summary>
+    /// <summary>Keys and axes are set by whoever plays the engine's part; an axis not set reads 0.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> pulsadas = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> soltadas = new HashSet<KeyCode>();
+        static readonly Dictionary<string, float> ejes = new Dictionary<string, float>();
 
         public static bool GetKeyDown(KeyCode tecla) { return pulsadas.Contains(tecla); }
         public static bool GetKeyUp(KeyCode tecla) { return soltadas.Contains(tecla); }
 
-        public static float GetAxis(string axisName) { return 0f; }
+        public static float GetAxis(string axisName)
+        {
+            float valor;
+            return ejes.TryGetValue(axisName, out valor) ? valor : 0f;
+        }
+
+        /// <summary>Holds the axis at this value until it is set again.</summary>
+        public static void FijarEje(string axisName, float valor) { ejes[axisName] = valor; }
 
         /// <summary>GetKeyDown answers true for the next frame only.</summary>
         public static void PulsarTecla(KeyCode tecla) { pulsadas.Add(tecla); }
