@@ -53,11 +53,11 @@ public class Controlchek : MonoBehaviour {
 		// red with a plus.
 		if (negativo != true) {
 			crono3.color=Color.green;
-			crono3.text = string.Format ("-{0:00}:{1:00}:{2:00}", (object)minu, (object)segun2, (object)cente);
+			crono3.text = string.Format ("-{0:00}:{1:00}:{2:00}", minu, segun2, cente);
 
 		} else {
 			crono3.color=Color.red;
-			crono3.text = string.Format ("+{0:00}:{1:00}:{2:00}", (object)minu, (object)segun2, (object)cente);
+			crono3.text = string.Format ("+{0:00}:{1:00}:{2:00}", minu, segun2, cente);
 
 		}
 		StartCoroutine("Quitartiempo");
