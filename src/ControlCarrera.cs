@@ -610,7 +610,7 @@ public class ControlCarrera : MonoBehaviour
                 vuelta.text = "Lap: " + vueltas.ToString() + "/" + vueltasTotales.ToString();
                 vueltavalida = true;
 
-                // Export m√©todo en que calcula tiempo vuelta mas rapida y tiempo total cocheplayer
+                // Export método en que calcula tiempo vuelta mas rapida y tiempo total cocheplayer
 
                 if (vueltas == vueltasTotales + 1)
                 {
@@ -630,7 +630,7 @@ public class ControlCarrera : MonoBehaviour
         if (other.tag == "collideropp")
         {
             GameObject cocheopp = other.gameObject;
-            GameObject crutchi = cocheopp.transform.parent.gameObject;
+            GameObject cocheoppPadre = cocheopp.transform.parent.gameObject;
 
 
             for (int i = 0; i < cocheactual.Length; i++)
@@ -644,7 +644,7 @@ public class ControlCarrera : MonoBehaviour
                     // ends on the matched index only because the body runs before the next pass;
                     // the formatting methods called below read it.
                     cochencontrol = i; //Variable importante que tiene el coche opp en el que se va calcular el tiempo por vuelta.
-                    if (crutchi == cocheactual[i].cocheobjecto) // Condicion para saber que cubo es player y cual no.
+                    if (cocheoppPadre == cocheactual[i].cocheobjecto) // Condicion para saber que cubo es player y cual no.
                     {
 
                         // Every lap is recorded, however short. The first crossing
@@ -948,11 +948,11 @@ public class ControlCarrera : MonoBehaviour
 
         // The flag is true when the lap was faster, which is the case shown in green with a
         // leading minus.
-        bool postivo = false;
+        bool negativo = false;
         if (tempoInI < 0)
         {
             tempoInI = tempoInI * -1;
-            postivo = true;
+            negativo = true;
         }
 
         minu = tempoInI / 6000;
@@ -967,14 +967,14 @@ public class ControlCarrera : MonoBehaviour
         {
             segun2 = segun % 60;
         }
-        if (postivo)
+        if (negativo)
         {
             difernvuelta.color = Color.green;
             difernvuelta.text = String.Format("-{0:00}:{1:00}:{2:00}", minu, segun2, cente);
         }
 
 
-        if (!postivo)
+        if (!negativo)
         {
             difernvuelta.color = Color.red;
             difernvuelta.text = String.Format("+{0:00}:{1:00}:{2:00}", minu, segun2, cente);
@@ -1247,23 +1247,20 @@ public class ControlCarrera : MonoBehaviour
                 {
                     if (cocheactual[e].ptsasig != true)
                     {
+                        puntCamptablaNombre[i].text = (i + 1).ToString() + "- " + cocheactual[e].nombre;
+                        puntCarrera[i].text = String.Empty;
+                        puntCampeonato[i].text = cocheactual[e].puntosCamp.ToString();
+                        cocheactual[e].ptsasig = true;
+
+                        if (cocheactual[e].nombre == "player")
                         {
-                            puntCamptablaNombre[i].text = (i + 1).ToString() + "- " + cocheactual[e].nombre;
-                            puntCarrera[i].text = String.Empty;
-                            puntCampeonato[i].text = cocheactual[e].puntosCamp.ToString();
-                            cocheactual[e].ptsasig = true;
-
-                            if (cocheactual[e].nombre == "player")
-                            {
-                                int posicemp = i + 1;
-                                // Stores the player's 1-based championship rank.
-                                PlayerPrefs.SetInt("Posicioncam", posicemp);
-
-                            }
-
-                            break;
+                            // Stores the player's 1-based championship rank.
+                            PlayerPrefs.SetInt("Posicioncam", i + 1);
 
                         }
+
+                        break;
+
                     }
                 }
             }
