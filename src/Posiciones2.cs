@@ -232,12 +232,12 @@ public class Posiciones2 : MonoBehaviour
 	//Calcular diferencia
 	void CalcularTiempoDiff (int tempoInI)
 	{
-		// u marks a negative difference, because the sign is printed separately from the
-		// made-positive value.
-		bool u = false;
+		// The sign is kept in negativo, because it is printed separately from the made-positive
+		// value.
+		bool negativo = false;
 		if (tempoInI < 0) {
 			tempoInI *= -1;
-			u = true;
+			negativo = true;
 		}
 		minu = tempoInI / 6000;
 		segun = tempoInI / 100;
@@ -249,7 +249,7 @@ public class Posiciones2 : MonoBehaviour
 			segun2 = segun % 60;
 		}
 
-		if (u == true) {
+		if (negativo == true) {
 			crono3.color = Color.green;
 			crono3.text = string.Format ("-{0:00}:{1:00}:{2:00}", minu, segun2, cente);
 		} else {
