@@ -16,10 +16,10 @@ public class Presentacion : MonoBehaviour
    //Create counter
     private int contador;
    // Datos de las caracteristicas internas del movil para hacer un juego apto .
-    private int tamaño;
-    private int tamaño2;
-    private int tamaño3;
-    private int tamaño4;
+    private int memoriaGrafica;
+    private int procesadores;
+    private int memoriaSistema;
+    private int frecuenciaProcesador;
    //Seleccion de las caracteristicas del juego para tu movil.
     private int cochesmax;
     private string sombras;
@@ -34,10 +34,10 @@ public class Presentacion : MonoBehaviour
     {
         // Memory sizes are in megabytes and frequency in MHz. Only graphicsMemorySize picks the
         // graphics tier.
-        tamaño = SystemInfo.graphicsMemorySize;
-        tamaño2 = SystemInfo.processorCount;
-        tamaño3 = SystemInfo.systemMemorySize;
-        tamaño4 = SystemInfo.processorFrequency;
+        memoriaGrafica = SystemInfo.graphicsMemorySize;
+        procesadores = SystemInfo.processorCount;
+        memoriaSistema = SystemInfo.systemMemorySize;
+        frecuenciaProcesador = SystemInfo.processorFrequency;
     }
 
     // Use this for initialization
@@ -104,12 +104,12 @@ public class Presentacion : MonoBehaviour
 
     void SysInfo()
     {
-        info.text = "graphicsMemorySize= " + tamaño + "\nprocessorCount= " + tamaño2 + "\nsystemMemorySize= " + tamaño3 + "\nprocessorFrequency= " + tamaño4 + "\n\nadapting graphics to mobile.......";
+        info.text = "graphicsMemorySize= " + memoriaGrafica + "\nprocessorCount= " + procesadores + "\nsystemMemorySize= " + memoriaSistema + "\nprocessorFrequency= " + frecuenciaProcesador + "\n\nadapting graphics to mobile.......";
         // Tiers by video memory: under 256 MB all off and 6 AI cars; 256–511 mirrors only and 8
         // cars; 512–1023 all on and 10 cars; 1024 and up all on and 15 cars.
-        if (tamaño < 512)
+        if (memoriaGrafica < 512)
         {
-            if (tamaño < 256)
+            if (memoriaGrafica < 256)
             {
                 mapas = "OFF";
                 sombras = "OFF";
@@ -144,7 +144,7 @@ public class Presentacion : MonoBehaviour
                 }
             }
         }
-        else if (tamaño < 1024)
+        else if (memoriaGrafica < 1024)
         {
             mapas = "ON";
             sombras = "ON";
