@@ -327,11 +327,11 @@ public class ControlCocheIA : MonoBehaviour {
 	public void PosicionGanadaSN(){
 		//Coche DELANTEROS
 		Vector3 adele2IZQ = salidarallodelanteroIzquierda.TransformDirection(Vector3.left);
-		Vector3 adele2IZQ2 = salidarallodelanteroIzquierda.TransformDirection((Vector3.left+Vector3.forward));
-		Vector3 adele2DER = salidarallodelanteroDerecha.TransformDirection((Vector3.right+Vector3.forward));
+		Vector3 adele2IZQ2 = salidarallodelanteroIzquierda.TransformDirection(Vector3.left+Vector3.forward);
+		Vector3 adele2DER = salidarallodelanteroDerecha.TransformDirection(Vector3.right+Vector3.forward);
 		//LATERALES
 		Vector3 adeleLIZQ3 = salidaralloLateralIzquierda.TransformDirection(Vector3.left);
-		Vector3 adele2DER2 = salidarallodelanteroDerecha.TransformDirection((Vector3.right));
+		Vector3 adele2DER2 = salidarallodelanteroDerecha.TransformDirection(Vector3.right);
 		Vector3 adeleLDER = salidaralloLateralDerecha.TransformDirection(Vector3.right);
 
 
@@ -345,17 +345,17 @@ public class ControlCocheIA : MonoBehaviour {
 
 		// Ray normalises its direction, so the diagonal rays reach 3 units although their drawn
 		// lines are about 4.2 long.
-		Ray rayadelantITQ =new Ray((salidarallodelanteroIzquierda.position),adele2IZQ);
-		Ray rayadelantITQ2 =new Ray((salidarallodelanteroIzquierda.position),adele2IZQ2);
-		Ray rayadelantDER =new Ray((salidarallodelanteroDerecha.position),adele2DER);
+		Ray rayadelantIZQ =new Ray(salidarallodelanteroIzquierda.position,adele2IZQ);
+		Ray rayadelantIZQ2 =new Ray(salidarallodelanteroIzquierda.position,adele2IZQ2);
+		Ray rayadelantDER =new Ray(salidarallodelanteroDerecha.position,adele2DER);
 		
-		Ray rayalateralITQ =new Ray((salidaralloLateralIzquierda.position),adeleLIZQ3);
-		Ray rayalateralDER =new Ray((salidarallodelanteroDerecha.position),adele2DER2);
-		Ray rayalateralDER2 =new Ray((salidaralloLateralDerecha.position),adeleLDER);
+		Ray rayalateralIZQ =new Ray(salidaralloLateralIzquierda.position,adeleLIZQ3);
+		Ray rayalateralDER =new Ray(salidarallodelanteroDerecha.position,adele2DER2);
+		Ray rayalateralDER2 =new Ray(salidaralloLateralDerecha.position,adeleLDER);
 		RaycastHit hit;
 		// With || the second ray is cast only if the first misses, and hit holds the first hit. A
 		// non-car hit leaves the flag as it was; it clears only when both rays miss.
-		if(Physics.Raycast(rayadelantITQ,out hit,2)||Physics.Raycast(rayalateralITQ,out hit,2))
+		if(Physics.Raycast(rayadelantIZQ,out hit,2)||Physics.Raycast(rayalateralIZQ,out hit,2))
 
 		{
 			if(hit.transform.tag == "Player" || hit.transform.tag == "Playeryo"){
@@ -377,7 +377,7 @@ public class ControlCocheIA : MonoBehaviour {
 		}
 
 		// A car on a front diagonal becomes the target; nothing here unsets it.
-		if(Physics.Raycast(rayadelantITQ2,out hit,3)||Physics.Raycast(rayadelantDER,out hit,3))
+		if(Physics.Raycast(rayadelantIZQ2,out hit,3)||Physics.Raycast(rayadelantDER,out hit,3))
 		{
 			if(hit.transform.tag == "Player" || hit.transform.tag == "Playeryo"){
 				cocheoblectivo = hit.transform.gameObject;
@@ -417,9 +417,9 @@ public class ControlCocheIA : MonoBehaviour {
 		
 		if (objetivofijado==true) {
 			//buscamos la distancia hasta el coche anterior
-			Vector3 TArget=(cocheoblectivo.transform.position-salidaralloDELANTERO.position).normalized;
+			Vector3 direccionObjetivo=(cocheoblectivo.transform.position-salidaralloDELANTERO.position).normalized;
 			RaycastHit hit2;
-			Ray ray2=new Ray(salidaralloDELANTERO.position,TArget);
+			Ray ray2=new Ray(salidaralloDELANTERO.position,direccionObjetivo);
 			if(Physics.Raycast(ray2,out hit2))
 			{
 				//si el objeto que se guarda es diferente al que se esta almacenando
@@ -440,7 +440,7 @@ public class ControlCocheIA : MonoBehaviour {
 
 				distanciaAcocheobjectivo=hit2.distance;
 				//dibujamos la colicion
-				Debug.DrawRay(salidaralloDELANTERO.position, TArget * distanciaAcocheobjectivo, Color.blue);
+				Debug.DrawRay(salidaralloDELANTERO.position, direccionObjetivo * distanciaAcocheobjectivo, Color.blue);
 
 
 				// Under 6 units from an overtaking target the engine is cut. Otherwise the cut is
