@@ -286,15 +286,13 @@ public class ControlCocheIA2 : MonoBehaviour
   public void RalloAobjetivo()
   {
     Vector3 forward = (cocheobstaculo.transform.position - salidaralloDELANTERO.position).normalized;
-    RaycastHit hit;
-    Ray rayRO = new Ray(salidaralloDELANTERO.position, forward);
     Debug.DrawRay(salidaralloDELANTERO.position, forward * 50, Color.blue);
   }
   public void DirecObs()
   {
     Vector3 localTarget;
     float angle;
-    localTarget = thisTransform.InverseTransformPoint(new Vector3(cocheobstaculo.transform.position.x, cocheobstaculo.transform.position.y, cocheobstaculo.transform.position.z));
+    localTarget = thisTransform.InverseTransformPoint(cocheobstaculo.transform.position);
     angle = Mathf.Atan2(localTarget.x, localTarget.z) * Mathf.Rad2Deg;
     // Atan2(x, z) is positive when the rival lies to the right. derVSiz = true makes Giro steer
     // full left, away from it.
