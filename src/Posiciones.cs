@@ -29,17 +29,15 @@ public class Posiciones : MonoBehaviour
       {
         siguientepunto = puntoscontrol[0];
       }
-      float dist = Vector3.Distance(puntoscontrol[i].transform.position, siguientepunto.transform.position);
     }
   }
   // Update is called once per frame
   void Update()
   {
-    float distpunto = Vector3.Distance(puntoscontrol[punto].transform.position, coches[0].transform.position);
-    distancia = distpunto;
+    distancia = Vector3.Distance(puntoscontrol[punto].transform.position, coches[0].transform.position);
     // A checkpoint counts once the car is within 50 units. The index then moves to the next point
     // and wraps to 0 after the last.
-    if (distpunto < 50 && nextpunto == false)
+    if (distancia < 50 && nextpunto == false)
     {
       nextpunto = true;
       if (punto < puntoscontrol.Length - 1)
@@ -55,9 +53,8 @@ public class Posiciones : MonoBehaviour
     }
     else
       nextpunto = false;
-    float distpunto2 = Vector3.Distance(puntoscontrol[punto2].transform.position, coches[1].transform.position);
-    distancia2 = distpunto2;
-    if (distpunto2 < 50 && nextpunto2 == false)
+    distancia2 = Vector3.Distance(puntoscontrol[punto2].transform.position, coches[1].transform.position);
+    if (distancia2 < 50 && nextpunto2 == false)
     {
       nextpunto2 = true;
       if (punto2 < puntoscontrol.Length - 1)
